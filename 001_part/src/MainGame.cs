@@ -247,6 +247,7 @@ public class MainGame : MonoBehaviour {
 	}
 	
 	public virtual void  Showleaderboards (){
+		Social.ShowLeaderboardUI();
 	}
 	
 	public virtual void  ShowRateGameLink (){

@@ -10,6 +10,7 @@ public class Sword : MonoBehaviour {
 	public GameObject swordTrail;
 	
 	public Sounds sounds;
+	public MainGame mainGame;
 	
 	private bool powerModeOn = false;
 	
@@ -30,18 +31,17 @@ public class Sword : MonoBehaviour {
 			
 			isEnemyKilled = true;
 			enemyKilledCount = enemyKilledCount + 1;
-			// The counter goes up twice per kill, so it can land exactly on 37 or skip it.
 			if(enemyKilledCount==37) {
 				gpgsScript.reportAchivement("ACHIEVEMENT_ID_LOW_LEVEL_TERROR");// Low Level Terror
 			}
 			
 			// SAVING onto PLAYERPREFFS   
 			int tempCount = PlayerPrefs.GetInt("EnemyKillCount");
-			enemyKilledCount = enemyKilledCount+1;
-			PlayerPrefs.SetInt("" ,enemyKilledCount);
+			tempCount = tempCount+1;
+			PlayerPrefs.SetInt("EnemyKillCount" ,tempCount);
 			
 			// Made Peace with It 
-			if(enemyKilledCount==900) {
+			if(tempCount==900) {
 				gpgsScript.reportAchivement("ACHIEVEMENT_ID_MADE_PEACE_WITH_IT");
 			}
 			
@@ -54,6 +54,10 @@ public class Sword : MonoBehaviour {
 			
 			// sounds
 			sounds.Play_SwordSwipeSound();
+			
+			mainGame.PlayerKilledADangerObject();
+			sounds.Play_DangerObjectDieSound();
+			Destroy(collision.gameObject);
 			
 		}
 	}

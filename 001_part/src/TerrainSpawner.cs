@@ -50,6 +50,12 @@ public class TerrainSpawner : MonoBehaviour{
 		
 	}
 	
+	// The spawner climbs with the rig; once it has passed the last segment spawned, the next one is
+	// spawned so that one segment always lies ahead.
+	public virtual void Update (){
+		if(myTransform.position.y >= (numberOfTerrainObjectsSpawned-1) * scaleYOfTerrainObject) SpawnTerrainObject();
+	}
+	
 	public virtual void SpawnTerrainObject (){
 		// Segments stack along y every 25 units; the counter starts at 1, so the first call places
 		// a segment at y=25 and the third at y=75.
