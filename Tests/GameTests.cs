@@ -42,7 +42,7 @@ public class GameTests
 
 	private static GameObject Hazard(float x) => Place(Find<TerrainSpawner>("TerrainSpawner").DangerObject, x);
 
-	private static void Die()
+	private static void MeetAHazard()
 	{
 		Hazard(0);
 		Run("wait 1");
@@ -60,6 +60,22 @@ public class GameTests
 		Assert.Equal("1", Text("level"));
 		Assert.Equal("0", Text("score"));
 		Assert.Contains("nothing named nosuchbutton is on screen", output.ToString());
+		Assert.Equal(2, Count("[play games] sign-in: no account"));
+	}
+
+	[Fact]
+	public void ProjectilesRiseFasterThanTheRigAndExpire()
+	{
+		EnterGame();
+		Run("wait 0.3");
+		GameObject projectile = Engine.objects.Single(g => g.name == "Projectile");
+		Transform rig = GameObject.Find("CharacterAndMainCamera").transform;
+		float ahead = projectile.transform.position.y - rig.position.y;
+		Run("wait 0.5");
+		Assert.Equal(ahead + (8 - 3) * 0.5f, projectile.transform.position.y - rig.position.y, 1);
+
+		Run("wait 1.5");
+		Assert.DoesNotContain(projectile, Engine.objects);
 	}
 
 	[Fact]
@@ -173,7 +189,7 @@ public class GameTests
 		Assert.True(rig.position.y - before > 3 * 0.6f);
 		Assert.Equal(WrapMode.Loop, Find<Sword>("Sword").swordImageAnimation.wrapMode);
 		Assert.True(Find<AudioSource>("powerModeLoop").isPlaying);
-		Die();
+		MeetAHazard();
 		Assert.NotNull(GameObject.Find("CharacterObject"));
 
 		Run("wait 5");
@@ -189,7 +205,7 @@ public class GameTests
 	public void PopupButtonsOpenTheStoreLeaderboardsAndExit()
 	{
 		EnterGame();
-		Die();
+		MeetAHazard();
 		Run("tap moreGamesButton", "tap rateGameButton", "tap leaderboardsButton", "tap exitGameButton", "wait 1");
 
 		Assert.Contains("[url] https://play.example.com/store/apps/developer?id=climb", output.ToString());
@@ -212,13 +228,13 @@ public class GameTests
 	public void PlayAgainTwiceAfterDyingOnLevelOneReportsNeverGiveUp()
 	{
 		EnterGame();
-		Die();
+		MeetAHazard();
 		Run("tap playAgainButton", "wait 0.1");
 		Assert.Null(GameObject.Find("playAgainButton"));
 		Assert.Equal("1", Text("level"));
 		Assert.DoesNotContain("NEVER_GIVE_UP", output.ToString());
 
-		Die();
+		MeetAHazard();
 		Run("tap playAgainButton");
 		Assert.Contains("ACHIEVEMENT_ID_NEVER_GIVE_UP", output.ToString());
 	}

@@ -106,7 +106,6 @@ namespace UnityEngine
 		public string tag => gameObject.tag;
 		public Renderer renderer => gameObject.renderer;
 
-		public Component GetComponent(string type) => gameObject.GetComponent(type);
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 
 		internal virtual Component CopyFor(GameObject owner)
