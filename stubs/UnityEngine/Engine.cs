@@ -122,8 +122,8 @@ namespace UnityEngine
 					if ((boxes[i].isTrigger || boxes[j].isTrigger) && boxes[i].Overlaps(boxes[j])) now.Add((boxes[i], boxes[j]));
 			foreach ((BoxCollider a, BoxCollider b) in now.Where(pair => !overlapping.Contains(pair)))
 			{
-				foreach (MonoBehaviour behaviour in a.gameObject.components.OfType<MonoBehaviour>()) Call(behaviour, "OnTriggerEnter", b);
-				foreach (MonoBehaviour behaviour in b.gameObject.components.OfType<MonoBehaviour>()) Call(behaviour, "OnTriggerEnter", a);
+				a.gameObject.CallBehaviours("OnTriggerEnter", b);
+				b.gameObject.CallBehaviours("OnTriggerEnter", a);
 			}
 			overlapping = now;
 		}

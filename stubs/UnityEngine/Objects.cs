@@ -25,8 +25,7 @@ namespace UnityEngine
 			GameObject clone = ((GameObject)original).Clone(null);
 			clone.transform.position = position;
 			clone.transform.rotation = rotation;
-			foreach (GameObject go in clone.Tree())
-				foreach (MonoBehaviour behaviour in go.components.OfType<MonoBehaviour>()) Engine.Call(behaviour, "Awake");
+			foreach (GameObject go in clone.Tree()) go.CallBehaviours("Awake");
 			return clone;
 		}
 	}
@@ -72,7 +71,7 @@ namespace UnityEngine
 		// A missing receiver is passed over, whatever the options.
 		public void SendMessage(string methodName, SendMessageOptions options)
 		{
-			foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToList()) Engine.Call(behaviour, methodName);
+			CallBehaviours(methodName);
 		}
 
 		public void BroadcastMessage(string methodName)
@@ -82,6 +81,11 @@ namespace UnityEngine
 
 		public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		public static GameObject FindGameObjectWithTag(string tag) => Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
+
+		internal void CallBehaviours(string methodName, params object[] args)
+		{
+			foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToList()) Engine.Call(behaviour, methodName, args);
+		}
 
 		internal IEnumerable<GameObject> Tree() => new[] { this }.Concat(transform.children.SelectMany(child => child.gameObject.Tree()));
 
