@@ -216,6 +216,13 @@ public class GameTests
 		Run("wait 1.1");
 		Assert.True(Engine.quit);
 
+		Game.Start();
+		Object.Destroy(GameObject.Find("ChartboostPersistentObject"));
+		EnterGame();
+		MeetAHazard();
+		Run("tap exitGameButton", "wait 2.1");
+		Assert.True(Engine.quit);
+
 		AppStoreSettings amazon = new GameObject("amazon").AddComponent<AppStoreSettings>();
 		amazon.appstore = AppStores.amazon;
 		amazon.rateGameLink = "amazon rate link";

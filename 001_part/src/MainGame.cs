@@ -271,7 +271,9 @@ public class MainGame : MonoBehaviour {
 	public virtual void  DoExitGame (){
 		//do a chartboost ad
 		Debug.Log("exit game tapped");   
-		GameObject.Find("ChartboostPersistentObject").BroadcastMessage("ShowChartboostAd_invoked");
+		if(GameObject.Find("ChartboostPersistentObject") != null) {
+			GameObject.Find("ChartboostPersistentObject").BroadcastMessage("ShowChartboostAd_invoked");
+		}
 		// The quit is delayed 2 seconds so the ad call has time to run first.
 		Invoke("ExitGameNow", (float)2);
 	}

@@ -20,10 +20,9 @@ public class Music : MonoBehaviour {
 		fx_off = Resources.Load("Textures/Buttons/fxOff") as Texture;
 		music_on = Resources.Load("Textures/Buttons/music") as Texture;
 		music_off = Resources.Load("Textures/Buttons/musicOff") as Texture;
-		// Both toggles are reset to on whenever this starts, so the choice does not persist across
-		// loads of this object.
-		PlayerPrefs.SetString("fx", "on");
-		PlayerPrefs.SetString("music", "on");
+		// Both toggles start on unless the player has already chosen.
+		PlayerPrefs.SetString("fx", PlayerPrefs.GetString("fx", "on"));
+		PlayerPrefs.SetString("music", PlayerPrefs.GetString("music", "on"));
 	}
 	
 	public virtual void  Play_NormalMusic (){

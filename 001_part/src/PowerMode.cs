@@ -62,9 +62,8 @@ public class PowerMode : MonoBehaviour {
 		}
 		
 		
-		// Every double tap reports the achievement and counts toward three uses, even when the
-		// meter is not full and power mode does not start.
-		if(CheckDoubleClick()) {
+		// A double tap at a full meter reports the achievement and counts toward three uses.
+		if(CheckDoubleClick() && Power>=100) {
 			Debug.Log("Double Click");
 			
 			gpgsScript = GameObject.Find("Google Play Game Services").GetComponent("GPGSReportingScript") as GPGSReportingScript;
