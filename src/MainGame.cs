@@ -275,7 +275,7 @@ public class MainGame : MonoBehaviour {
 			GameObject.Find("ChartboostPersistentObject").BroadcastMessage("ShowChartboostAd_invoked");
 		}
 		// The quit is delayed 2 seconds so the ad call has time to run first.
-		Invoke("ExitGameNow", (float)2);
+		Invoke("ExitGameNow", 2);
 	}
 	
 	public virtual void  ExitGameNow (){

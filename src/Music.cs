@@ -65,7 +65,7 @@ public class Music : MonoBehaviour {
 	public virtual void  MusicHit (){
 		Debug.Log("Music Hit message trigger");
 		
-		go = GameObject.Find("music") as GameObject;
+		go = GameObject.Find("music");
 		// The toggle works only when an object named "music" exists; without it the pref is left
 		// unchanged.
 		if(PlayerPrefs.GetString("music")=="on") {

@@ -69,7 +69,7 @@ public class Sounds : MonoBehaviour {
 	public virtual void  FxHit (){
 		Debug.Log("FxHit Hit message trigger");
 		
-		go = GameObject.Find("fx") as GameObject;
+		go = GameObject.Find("fx");
 		// The toggle works only when an object named "fx" exists; without it the pref is left
 		// unchanged.
 		if(PlayerPrefs.GetString("fx")=="on") {

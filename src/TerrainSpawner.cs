@@ -65,7 +65,7 @@ public class TerrainSpawner : MonoBehaviour{
 		Destroy (oldestTerrainObject);
 		oldestTerrainObject = oldTerrainObject;
 		oldTerrainObject = newTerrainObject;
-		newTerrainObject = Instantiate((Object)TerrainObject, positionToSpawnNewTerrain, myTransform.rotation)  as GameObject;
+		newTerrainObject = Instantiate(TerrainObject, positionToSpawnNewTerrain, myTransform.rotation)  as GameObject;
 		// The skin goes on the first child, so the prefab must keep its textured renderer at child
 		// index 0.
 		newTerrainObject.transform.GetChild(0).renderer.material.mainTexture = listOfTerrainTextures[terrainTextureNumber];
@@ -82,7 +82,7 @@ public class TerrainSpawner : MonoBehaviour{
 			float x = Random.Range(-10, 10);
 			// y lies within 10 units of the new segment's y.
 			float y = Random.Range(-10 + positionToSpawnNewTerrain.y, 10 + positionToSpawnNewTerrain.y);
-			tempDangerObject = Instantiate((Object)DangerObject, new Vector3(x, y, 0), myTransform.rotation) as GameObject;
+			tempDangerObject = Instantiate(DangerObject, new Vector3(x, y, 0), myTransform.rotation) as GameObject;
 			// Parenting to the segment removes the hazard when that segment is destroyed.
 			tempDangerObject.transform.parent = newTerrainObject.transform;
 		}
@@ -91,7 +91,7 @@ public class TerrainSpawner : MonoBehaviour{
 			for(int i = 0; i < frequencyOfDangerObject2Spawned ; i++){
 				float x = Random.Range(-10, 10);
 				float y = Random.Range(-10 + positionToSpawnNewTerrain.y, 10 + positionToSpawnNewTerrain.y);
-				tempDangerObject = Instantiate((Object)DangerObject2, new Vector3(x, y, 0), myTransform.rotation) as GameObject;
+				tempDangerObject = Instantiate(DangerObject2, new Vector3(x, y, 0), myTransform.rotation) as GameObject;
 				tempDangerObject.transform.parent = newTerrainObject.transform;
 			}
 		}
@@ -99,7 +99,7 @@ public class TerrainSpawner : MonoBehaviour{
 			for(int i = 0; i < frequencyOfDangerObject3Spawned ; i++){
 				float x = Random.Range(-10, 10);
 				float y = Random.Range(-10 + positionToSpawnNewTerrain.y, 10 + positionToSpawnNewTerrain.y);
-				tempDangerObject = Instantiate((Object)DangerObject3, new Vector3(x, y, 0), myTransform.rotation) as GameObject;
+				tempDangerObject = Instantiate(DangerObject3, new Vector3(x, y, 0), myTransform.rotation) as GameObject;
 				tempDangerObject.transform.parent = newTerrainObject.transform;
 			}
 		}
@@ -109,7 +109,7 @@ public class TerrainSpawner : MonoBehaviour{
 		for(int i = 0; i < frequencyOfBonusObjectsSpawned ; i++){
 			float x = Random.Range(-10, 10);
 			float y = Random.Range(-10 + positionToSpawnNewTerrain.y, 10 + positionToSpawnNewTerrain.y);
-			tempBonusObject = Instantiate((Object)BonusObject, new Vector3(x, y, 0), myTransform.rotation) as GameObject;
+			tempBonusObject = Instantiate(BonusObject, new Vector3(x, y, 0), myTransform.rotation) as GameObject;
 			tempBonusObject.transform.parent = newTerrainObject.transform;
 		}
 	}
