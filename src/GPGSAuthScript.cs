@@ -11,8 +11,7 @@ public class GPGSAuthScript: MonoBehaviour {
 		// Authenticating the user into Google Play Game Services
 		Social.Active.Authenticate(Social.localUser, (System.Action<bool>)null);
 		// A missing key reads as 0, so only a stored 1 repeats the sign-in.
-		int a = PlayerPrefs.GetInt("GoogleLogin");
-		if(a == 1) {
+		if(PlayerPrefs.GetInt("GoogleLogin") == 1) {
       Social.localUser.Authenticate((bool success) => { });
 		}
 	}
