@@ -163,7 +163,7 @@ public class MainGame : MonoBehaviour {
 		}
 		bestScore3DText.text = "Best Score\n" + PlayerPrefs.GetInt("bestScore").ToString();
 		
-		// The ad object is optional here and skipped when absent, unlike in DoExitGame.
+		// The ad object is optional here and skipped when absent, as in DoExitGame.
 		if(GameObject.Find("ChartboostPersistentObject") != null) {
 			GameObject.Find("ChartboostPersistentObject").BroadcastMessage("ShowChartboostAd");
 		}
